@@ -1,0 +1,35 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Runs the game through the host's scene table and typed commands, as a person does, with the
+/// prefs in a file of the tests' own, emptied before each test.
+/// </summary>
+public abstract class HostTest
+{
+    protected HostTest()
+    {
+        Environment.SetEnvironmentVariable("PLAYERPREFS", Path.Combine(Path.GetTempPath(), "tests-playerprefs.txt"));
+        PlayerPrefs.DeleteAll();
+    }
+
+    protected static string Start(string scene, int width = 1280, int height = 800) { return Host.Start(scene, width, height); }
+
+    protected static string Run(string command) { return Host.Run(command); }
+
+    protected static string Run(FormattableString command) { return Host.Run(FormattableString.Invariant(command)); }
+
+    /// <summary>Clicks the middle of the index-th thing on the screen drawn with that text or texture.</summary>
+    protected static string Click(string text, int index = 0)
+    {
+        Rect r = GUI.screen.Where(d => d.text == text).ElementAt(index).rect;
+        return Run($"click {r.x + r.width / 2} {r.y + r.height / 2}");
+    }
+
+    protected static bool OnScreen(string text) { return GUI.screen.Any(d => d.text == text); }
+}
