@@ -44,6 +44,7 @@ public static class Host
     static bool registered;
 
     // An input's frame and one more, in which what it changed settles (Update reads what OnGUI set).
+    // A touch takes one frame, so that Began, Moved and Ended can follow each other as on a device.
     const int Settle = 2;
 
     public static string Start(string scene, int width = 1280, int height = 800)
@@ -95,7 +96,7 @@ public static class Host
                     bool moved = w.Length >= 6;
                     Input.SetTouch(Enum.Parse<TouchPhase>(w[1], true), F(w[2]), F(w[3]), moved ? F(w[4]) : 0, moved ? F(w[5]) : 0,
                                    w.Length == 5 ? int.Parse(w[4]) : w.Length == 7 ? int.Parse(w[6]) : 1);
-                    return Frames(Settle);
+                    return Frames(1);
                 case "hit": return Hit(Find(w[1]), w[2]);
                 case "send": Find(w[1]).SendMessage(w[2], w.Length > 3 ? Arg(rest) : null); return Frames(Settle);
                 case "set": Set(Find(w[1]), w[2], rest); return string.Empty;

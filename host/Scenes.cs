@@ -131,8 +131,9 @@ public static class Scenes
 
     static void Vault()
     {
+        // windowMargin.y is the window's top (150) and the rows' inset (25): a tap's row index is the row under it.
         Add<GUITouchScroll>(New("Vault"), Items().Concat(new object[] {
-            "listMargin", new Vector2(40, 30), "windowMargin", new Vector2(66.5f, 150) }).ToArray());
+            "listMargin", new Vector2(40, 30), "windowMargin", new Vector2(66.5f, 175) }).ToArray());
     }
 
     static void Loadout()

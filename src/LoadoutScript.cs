@@ -280,13 +280,14 @@ public class LoadoutScript : MonoBehaviour {
 		if (GUI.Button(new Rect(1280 - (playTexture.width)-(playTexture.width/1.5f), 800-(playTexture.height)- (playTexture.height/8), playTexture.width, playTexture.height),playTexture,playButtonStyle))
 		{
 			soundMan.PlayButtonSound();
-			// The tutorial runs first. The story runs once, because storySeen is set as it loads.
-			// Only after both does play go to the main level.
+			// The tutorial runs once, then the story once, because tutorialPlayed and storySeen are
+			// set as each loads. Only after both does play go to the main level.
 			if(PlayerPrefs.GetInt("tutorialPlayed",0)==0)
 			{
 				LoadingScene.LevelToLoad = "tutorial";
 				firstTime =true;
 				Application.LoadLevel("LoadingScene");
+				PlayerPrefs.SetInt("tutorialPlayed", 1);
 			}
 			else if(PlayerPrefs.GetInt("storySeen",0)==0)
 			{
