@@ -58,16 +58,20 @@ public static class Host
         return Frames(3);
     }
 
-    /// <summary>Runs frames, and one more after each frame that changed the scene, so that the new scene has started and drawn.</summary>
+    /// <summary>
+    /// Runs frames, and after a frame that changed the scene at least two more, so that the new
+    /// scene has started, and what its Start began (a web request, a forwarding load) has run.
+    /// </summary>
     static string Frames(int count)
     {
         StringBuilder output = new StringBuilder();
-        bool changed = false;
-        for (int i = 0, extra = 0; i < count || (changed && extra++ < 10); i++)
+        int sinceChange = 2;
+        for (int i = 0, extra = 0; i < count || (sinceChange < 2 && extra++ < 10); i++)
         {
             string before = Application.loadedLevelName;
             Engine.Frame();
-            changed = Application.loadedLevelName != before;
+            bool changed = Application.loadedLevelName != before;
+            sinceChange = changed ? 0 : sinceChange + 1;
             foreach (string entry in Engine.Log)
                 output.AppendLine(entry);
             Engine.Log.Clear();

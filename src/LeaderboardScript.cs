@@ -55,10 +55,6 @@ public class LeaderBoardScript : MonoBehaviour
         // rows.
         StartCoroutine(GetScores());
         soundMan = SoundManager.Instance;
-
-        // Overwrites name1 and score1 every time this screen opens.
-        PlayerPrefs.SetString("name1", "Microsoft");
-        PlayerPrefs.SetInt("score1", 254784);
 	}
 
     IEnumerator AddScoreWithPipe()
@@ -99,7 +95,8 @@ public class LeaderBoardScript : MonoBehaviour
             Application.LoadLevel("MainMenu");
         }
         
-        GUI.DrawTexture(new Rect(540, 720, 200, 73), globalTexture);
+        if(GUI.Button(new Rect(540, 720, 200, 73), globalTexture, buttonStyle))
+            selectedWindow = 1 - selectedWindow;
 
         windowRect = new Rect(0,185,1280,515);
         if(selectedWindow == 0)

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +18,8 @@ public abstract class HostTest
     {
         Environment.SetEnvironmentVariable("PLAYERPREFS", Path.Combine(Path.GetTempPath(), "tests-playerprefs.txt"));
         PlayerPrefs.DeleteAll();
+        // The leaderboard's requests go to a closed local port unless a test starts the server stand-in.
+        HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:1");
     }
 
     protected static string Start(string scene, int width = 1280, int height = 800) { return Host.Start(scene, width, height); }
