@@ -170,7 +170,7 @@ public class Player : MonoBehaviour
     /// The roll lasts 0.75s and covers 9 units, with the end clamped to ±20. The collider is off
     /// for the whole roll, so no hits register.
     /// </summary>
-    IEnumerator RollTo(int direction)
+    IEnumerator RollTo(float direction)
     {
         float t = 0.0f;
         float rate = 1.0f / 0.75f;
