@@ -86,7 +86,7 @@ public static class Host
         string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0)
             return string.Empty;
-        string rest = string.Join(" ", w.Skip(w[0] == "set" ? 3 : w[0] == "send" ? 3 : 1));
+        string rest = string.Join(" ", w.Skip(w[0] == "set" || w[0] == "send" ? 3 : 1));
         try
         {
             switch (w[0])
