@@ -3,7 +3,8 @@ using System.Collections;
 
 /// <summary>
 /// The round's score and combo. Kept across loads like SoundManager, so the game over screen reads
-/// the score of the game just played; a later copy destroys itself.
+/// the score of the game just played; a later copy destroys itself. A scene with the hero starts a
+/// new round: Score 0, combo the equipped kick-start.
 /// </summary>
 public class StatsManager : MonoBehaviour {
 
@@ -29,6 +30,15 @@ public class StatsManager : MonoBehaviour {
         DontDestroyOnLoad(gameObject);
         // An equipped kick-start lets the combo begin above 0.
         combo = PlayerPrefs.GetInt("kickStartCombo");
+    }
+
+    void OnLevelWasLoaded(int level)
+    {
+        if (Player.instance != null)
+        {
+            Score = 0;
+            combo = PlayerPrefs.GetInt("kickStartCombo");
+        }
     }
 
     public void ResetCombo()

@@ -86,6 +86,28 @@ public class ScoreTests : HostTest, IDisposable
         Assert.Equal("MainMenu", Application.loadedLevelName);
     }
 
+    static void HeroDies()
+    {
+        Run("set Player health 7");
+        Run("hit Player Enemy");
+        Run("wait 6");
+    }
+
+    [Fact]
+    public void RestartedRoundStartsItsScoreAtZero()
+    {
+        LoadingScene.LevelToLoad = "main";
+        PlayerPrefs.SetString("playerName", "Cara");
+        Start("main");
+        Run("set StatsManager Score 250");
+        HeroDies();
+        Assert.Equal("250", Column(540)[0]);
+        Click("restartTexture");
+        HeroDies();
+        Assert.Equal("0", Column(540)[0]);
+        Assert.Equal(new[] { "Cara 250", " 0", " 0", " 0", " 0" }, LocalTopFive());
+    }
+
     [Fact]
     public void RestartPlaysTheLevelLastChosen()
     {
