@@ -28,8 +28,6 @@ public class StatsManager : MonoBehaviour {
         }
         Instance = this;
         DontDestroyOnLoad(gameObject);
-        // An equipped kick-start lets the combo begin above 0.
-        combo = PlayerPrefs.GetInt("kickStartCombo");
     }
 
     void OnLevelWasLoaded(int level)
