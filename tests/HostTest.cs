@@ -35,5 +35,7 @@ public abstract class HostTest
         return Run($"click {r.x + r.width / 2} {r.y + r.height / 2}");
     }
 
+    protected static int[] PrefInts(params string[] keys) { return keys.Select(k => PlayerPrefs.GetInt(k)).ToArray(); }
+
     protected static bool OnScreen(string text) { return GUI.screen.Any(d => d.text == text); }
 }

@@ -109,6 +109,6 @@ public class LoadoutTests : HostTest
         Equip(3);
         Click("backTexture");
         Assert.Equal("MainMenu", Application.loadedLevelName);
-        Assert.Equal(new[] { 1, 3, 1, 0 }, new[] { "ScoreMultiplier", "10KickStart", "scoreMultiplier", "kickStartCombo" }.Select(k => PlayerPrefs.GetInt(k)));
+        Assert.Equal(new[] { 1, 3, 1, 0 }, PrefInts("ScoreMultiplier", "10KickStart", "scoreMultiplier", "kickStartCombo"));
     }
 }

@@ -55,8 +55,7 @@ public class MenuTests : HostTest
         PlayerPrefs.SetInt("kickStartCombo", 15);
         PlayerPrefs.SetInt("arrowUpgrade", 2);
         Start("MainMenu");
-        Assert.Equal(new[] { 1, 1, 0, 0 }, new[] { PlayerPrefs.GetInt("scoreMultiplier"), PlayerPrefs.GetInt("gemMultiplier"),
-                                                   PlayerPrefs.GetInt("kickStartCombo"), PlayerPrefs.GetInt("arrowUpgrade") });
+        Assert.Equal(new[] { 1, 1, 0, 0 }, PrefInts("scoreMultiplier", "gemMultiplier", "kickStartCombo", "arrowUpgrade"));
     }
 
     [Fact]

@@ -81,7 +81,7 @@ public class ScoreTests : HostTest, IDisposable
         Run("load GameOverScene");
         Assert.Equal(new[] { "Ann 900", "Cy 321", "Ben 40", " 0", " 0" }, LocalTopFive());
         Assert.Equal(new[] { "321", "77" }, Column(540));
-        Assert.Equal(new[] { 1, 1, 0, 0 }, new[] { "scoreMultiplier", "gemMultiplier", "kickStartCombo", "arrowUpgrade" }.Select(k => PlayerPrefs.GetInt(k)));
+        Assert.Equal(new[] { 1, 1, 0, 0 }, PrefInts("scoreMultiplier", "gemMultiplier", "kickStartCombo", "arrowUpgrade"));
         Click("mainMenuTexture");
         Assert.Equal("MainMenu", Application.loadedLevelName);
     }
