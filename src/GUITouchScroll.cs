@@ -88,9 +88,9 @@ public class GUITouchScroll : MonoBehaviour
                 // slow down over time
                 float t = (Time.time - timeTouchPhaseEnded)/ inertiaDuration;
                 // At either end of the content the direction flips so the list bounces back. The
-                // far end is the content height (numRows_1 * rowSize.y) minus the visible height.
-                // For example, 7 rows of 114 = 798.
-                if(scrollPosition.y <= 0f || scrollPosition.y >= numRows_1*rowSize.y - listSize.y )
+                // far end is the open tab's content height (rows * rowSize.y) minus the visible
+                // height. For example, 7 shop rows of 114 = 798.
+                if(scrollPosition.y <= 0f || scrollPosition.y >= (selectedWindow == 0 ? numRows_1 : numRows_2)*rowSize.y - listSize.y )
                     scrollVelocity = -scrollVelocity;
                 float frameVelocity = Mathf.Lerp(scrollVelocity,0,t);
                 scrollPosition.y +=  frameVelocity * Time.deltaTime;
@@ -288,7 +288,7 @@ public class GUITouchScroll : MonoBehaviour
         Rect listRect = new Rect(listMargin.x,listMargin.y,listSize.x, listSize.y);
          
         // define scrollable area
-        Rect contentRect = new Rect(0f,0f,rowSize.x, numRows_1 * rowSize.y);
+        Rect contentRect = new Rect(0f,0f,rowSize.x, numRows_2 * rowSize.y);
  
         scrollPosition = GUI.BeginScrollView(listRect, scrollPosition, contentRect, false,false); 
         // by default false,true - no horz scrollbar but a vertical one
@@ -343,24 +343,24 @@ public class GUITouchScroll : MonoBehaviour
 
     int TouchToRowIndex(Vector2 touchPos)
     {
-        // Touch y counts up from the bottom and GUI y counts down from the top. For example, on an
-        // 800-high screen a touch at 500 becomes 300, plus a scroll of 100 gives 400, then the
-        // margins come off and the result is divided by 114.
-        float mouseTouchY = Screen.height - touchPos.y;
+        // Touch y counts up from the bottom and GUI y counts down from the top, and the touch is
+        // scaled to design units. For example, on an 800-high screen a touch at 500 becomes 300,
+        // plus a scroll of 100 gives 400, then the margins come off and the result is divided by 114.
+        float mouseTouchY = (Screen.height - touchPos.y) * native_height / Screen.height;
         mouseTouchY += scrollPosition.y;
         mouseTouchY -= windowMargin.y;
         mouseTouchY -= listMargin.y;
         int i = (int)(mouseTouchY / rowSize.y);
-        // Capped at numRows_1. The selection is only logged, never used as an index.
-        i =  Mathf.Min(i,numRows_1);
+        // Capped at the open tab's last row. The selection is only logged, never used as an index.
+        i =  Mathf.Min(i,(selectedWindow == 0 ? numRows_1 : numRows_2) - 1);
         return i;
     }
 
     bool IsTouchInsideList(Vector2 touchPos)
     {
         
-        // Flip y, then offset the list rect by the window origin before testing.
-        Vector2 invertTouch = new Vector2(touchPos.x,Screen.height - touchPos.y);
+        // Flip y and scale to design units, then offset the list rect by the window origin before testing.
+        Vector2 invertTouch = new Vector2(touchPos.x * native_width / Screen.width,(Screen.height - touchPos.y) * native_height / Screen.height);
         bool bInside = new Rect(listMargin.x + windowRect.x,listMargin.y + windowRect.y,listSize.x,listSize.y).Contains(invertTouch);
         return bInside;
     

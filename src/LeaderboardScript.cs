@@ -63,7 +63,8 @@ public class LeaderBoardScript : MonoBehaviour
         // digits.
         WWW www = new WWW(PRIVATEURL + "/add-pipe/" + WWW.EscapeURL(playerName) + "/" + totalScore.ToString());
         yield return www;
-        highScores = www.text;
+        if (www.error == null)
+            highScores = www.text;
     }
 
     IEnumerator AddScore()
@@ -77,7 +78,8 @@ public class LeaderBoardScript : MonoBehaviour
         // The pipe format is one entry per line with '|' between fields: name first, then score.
         WWW www = new WWW(PUBLICURL + "/pipe"); 
         yield return www;
-        highScores = www.text;
+        if (www.error == null)
+            highScores = www.text;
     } 
 
     void OnGUI () 
@@ -126,8 +128,8 @@ public class LeaderBoardScript : MonoBehaviour
             string[] entryInfo = entry.Split(new char[] {'|'}, System.StringSplitOptions.RemoveEmptyEntries);
             
             // At most 12 entries, and names already listed are skipped, so parsing each frame adds
-            // nothing new. Each line needs at least two fields.
-            if(i < entries.Length && globalNames.Count < 12 && !globalNames.Contains(entryInfo[0]))
+            // nothing new. A line with fewer than two fields, such as an error reply, is skipped.
+            if(entryInfo.Length > 1 && i < entries.Length && globalNames.Count < 12 && !globalNames.Contains(entryInfo[0]))
             {
                 globalNames.Add(entryInfo[0]);
                 globalScores.Add(entryInfo[1]);
@@ -157,7 +159,7 @@ public class LeaderBoardScript : MonoBehaviour
         for(int i = 0;i < 5; ++i)
         {
             
-            if(PlayerPrefs.GetString(playerPrefsNameKeys[i])!= null)
+            if(PlayerPrefs.GetString(playerPrefsNameKeys[i])!= string.Empty)
             {
                 names[i] = PlayerPrefs.GetString(playerPrefsNameKeys[i]);
             }

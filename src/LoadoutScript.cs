@@ -188,7 +188,7 @@ public class LoadoutScript : MonoBehaviour {
 				float t = (Time.time - timeTouchPhaseEnded)/inertiaDuration;
 				// At either end of the list the speed changes sign, so the list bounces back
 				// instead of running past the end.
-				if(scrollPosition.y <= 0 || scrollPosition.y >= (numRows_1*rowSize.y - listSize.y))
+				if(scrollPosition.y <= 0 || scrollPosition.y >= ((selectedWindow == 0 ? numRows_1 : numRows_2)*rowSize.y - listSize.y))
 					scrollVelocity = -scrollVelocity;
 				
 				float lerpedValue =  Mathf.Lerp(scrollVelocity, 0 , t);
@@ -222,9 +222,9 @@ public class LoadoutScript : MonoBehaviour {
 		upgradeTexture = upgradeTextureInActive;
 		InitializeVault();
 		
-	    // The coin total and the active score multiplier are overwritten every time this screen
-	    // starts.
-	    PlayerPrefs.SetInt("TotalCoins", 20000);
+	    // The coin total starts at 20000 and keeps its saved balance after that. The active score
+	    // multiplier is reset every time this screen starts.
+	    PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins", 20000));
 		PlayerPrefs.SetInt("scoreMultiplier", 1);
 		
     }
@@ -405,7 +405,7 @@ public class LoadoutScript : MonoBehaviour {
 	
 		 
 		Rect fixedPos = new Rect(listMargin.x, listMargin.y, listSize.x, listSize.y);
-		Rect virtualPos = new Rect(0, 0, rowSize.x, numRows_1 * rowSize.y);
+		Rect virtualPos = new Rect(0, 0, rowSize.x, numRows_2 * rowSize.y);
 		scrollPosition = GUI.BeginScrollView(fixedPos, scrollPosition, virtualPos);
 		
 		Rect itemRowRect = new Rect(50, 25, rowSize.x, rowSize.y);
@@ -479,8 +479,8 @@ public class LoadoutScript : MonoBehaviour {
 	/// </summary>
 	int TouchToRowIndex(Vector2 touchPos)
 	{
-		// note we convert the touch position in screen space(origin bottom left) to our list space (origin top left)
-		float flippedTouch = Screen.height - touchPos.y;
+		// note we convert the touch position in screen space(origin bottom left) to our list space (origin top left), in design units
+		float flippedTouch = (Screen.height - touchPos.y) * native_height / Screen.height;
 		
 		// now that we've got a more conventional local touch location y, account for the current scroll offset
 		flippedTouch += scrollPosition.y;	
@@ -495,7 +495,7 @@ public class LoadoutScript : MonoBehaviour {
 		
 		
 		// Ensure we never select a value outside of the list
-		selected = Mathf.Min(selected, numRows_1);
+		selected = Mathf.Min(selected, (selectedWindow == 0 ? numRows_1 : numRows_2) - 1);
 		
 		return selected;
 		
@@ -546,8 +546,8 @@ void UpdatePlayerPrefsForEquip(int powerNumber)
 		// margin. Otherwise the wrong touch position will be looked up. Information about these
 		// edge cases has been removed for clarity
 		
-		// Step 1 - Convert touchY from screen space with origin bottom-left to GUI space, with origin top-left
-		Vector2 touchPosGuiSpace =  new Vector2(touchPos.x, Screen.height - touchPos.y);
+		// Step 1 - Convert touchY from screen space with origin bottom-left to GUI space, with origin top-left, in design units
+		Vector2 touchPosGuiSpace =  new Vector2(touchPos.x * native_width / Screen.width, (Screen.height - touchPos.y) * native_height / Screen.height);
 
 		// The list rect is offset by the window position, because GUI.Window contents are laid out
 		// relative to the window.

@@ -92,7 +92,7 @@ public class PlayerProperties : MonoBehaviour
             yield return null;
         }
 
-        playerEffect.material.color = startColor;
+        playerEffect.material.SetColor("_TintColor", startColor);
     }
 
     /// <summary>

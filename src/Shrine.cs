@@ -83,6 +83,7 @@ public class Shrine : MonoBehaviour {
         invincibility = false;
         CancelInvoke("BlinkShield");
 		shield.enabled = false;
+		flashRenderer.enabled = false;
 
     }
 
@@ -138,7 +139,7 @@ public class Shrine : MonoBehaviour {
 
         flashRenderer.material.color = startColor;
 
-        // The flash renderer stays on while the shield is active.
+        // The flash renderer stays on while the shield is active, until DisableProtection.
         if (!invincibility)
         {
             flashRenderer.enabled = false;

@@ -15,7 +15,9 @@ public class LoadoutTests : HostTest
     public void EquipFillsASlotFromStockAndUnequipGivesItBack()
     {
         PlayerPrefs.SetInt("GemMultiplier", 2);
+        PlayerPrefs.SetInt("TotalCoins", 500);
         Start("LoadoutScene");
+        Assert.Equal(500, PlayerPrefs.GetInt("TotalCoins"));
         Assert.Equal("2", StockShown(1));
         Equip(1);
         Assert.Equal(new[] { "loadoutTextures1" }, Slots());
@@ -45,6 +47,20 @@ public class LoadoutTests : HostTest
         Start("LoadoutScene");
         Assert.Contains("scene LoadingScene\nscene main", Click("playTexture"));
         Assert.Equal(1, PlayerPrefs.GetInt("scoreMultiplier"));
+    }
+
+    static float FirstRowY() { return GUI.screen.First(d => d.text == "vaultBarTexture").rect.y; }
+
+    [Fact]
+    public void DragsScrollTheOpenTabsListAtAnyScreenSize()
+    {
+        Start("LoadoutScene", 1920, 1200);
+        float top = FirstRowY();
+        Run("touch Moved 1800 950 0 -100");
+        Assert.Equal(top - 150, FirstRowY());
+        Click("upgradeTextureInActive");
+        Run("touch Moved 600 400 0 -100");
+        Assert.Equal(top, FirstRowY());
     }
 
     [Fact]

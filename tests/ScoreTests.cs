@@ -1,7 +1,11 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using Dreamlo;
 using UnityEngine;
 using Xunit;
@@ -39,13 +43,31 @@ public class ScoreTests : HostTest, IDisposable
     }
 
     [Fact]
-    public void GlobalTabOpensEmptyWithoutServer()
+    public void GlobalTabOpensEmptyWithoutServerOrOnAnErrorReply()
     {
         board.Stop();
-        Start("LeaderBoardScene");
+        Assert.DoesNotContain("error", Start("LeaderBoardScene"));
         Assert.Empty(Column(250));
         Assert.True(OnScreen("boardTexture"));
-        Assert.DoesNotContain(Engine.Log, line => line.StartsWith("error"));
+
+        // A server that answers every request with one line of text.
+        TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+        server.Start();
+        Task.Run(() =>
+        {
+            using (TcpClient client = server.AcceptTcpClient())
+            using (NetworkStream stream = client.GetStream())
+            {
+                StreamReader reader = new StreamReader(stream);
+                while (!string.IsNullOrEmpty(reader.ReadLine())) { }
+                stream.Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 21\r\nConnection: close\r\n\r\nError: no such board\n"));
+            }
+        });
+        HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port);
+        Assert.DoesNotContain("error", Start("LeaderBoardScene"));
+        server.Stop();
+        Assert.Empty(Column(250));
+        Assert.True(OnScreen("boardTexture"));
     }
 
     [Fact]

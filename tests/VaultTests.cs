@@ -63,8 +63,6 @@ public class VaultTests : HostTest
         Start("UpgradesMenu");
         Run("touch Moved 600 400 0 -100");
         Assert.Equal(100, Scroll());
-        Click("upgradeTextureInActive");
-        Assert.Equal(0, Scroll());
 
         Run("touch Ended 600 400 0 -30");
         float top = 0, last = 0;
@@ -77,8 +75,16 @@ public class VaultTests : HostTest
         }
         Assert.Equal(245, top);
         Assert.True(turnedBack);
+        Click("upgradeTextureInActive");
+        Run("touch Moved 600 400 0 -100");
+        Assert.Equal(0, Scroll());
 
         Run("touch Began 600 300");
         Assert.Contains("Player selected row 0", Run("touch Ended 600 300"));
+        Start("UpgradesMenu", 1920, 1200);
+        Run("touch Began 900 450");
+        Assert.Contains("Player selected row 0", Run("touch Ended 900 450"));
+        Run("touch Moved 1700 1050 0 -100");
+        Assert.Equal(100, Scroll());
     }
 }
