@@ -148,8 +148,8 @@ public class GUITouchScroll : MonoBehaviour
         BGrect.x = 0f;
         BGrect.y = 0f;
         // Sized in screen pixels once, so a resolution change after Start is not picked up.
-        BGrect.width = (float)Screen.width;
-        BGrect.height = (float)Screen.height;
+        BGrect.width = Screen.width;
+        BGrect.height = Screen.height;
         // Tab textures start on the shop tab to match selectedWindow 0.
         shopTexture = shopTextureActive;
         upgradeTexture = upgradeTextureInActive;

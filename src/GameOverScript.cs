@@ -33,8 +33,8 @@ public class GameOverScript : MonoBehaviour {
         PlayerPrefs.SetInt("arrowUpgrade", 0);
 		BGrect.x = 0f;
 		BGrect.y = 0f;
-		BGrect.width = (float)Screen.width; 
-		BGrect.height = (float)Screen.height;
+		BGrect.width = Screen.width; 
+		BGrect.height = Screen.height;
         // get display values
         score = StatsManager.Instance.Score;
         gem = GemManager.Instance.gemCount;

@@ -17,8 +17,8 @@ public class HelpScreen : MonoBehaviour {
 	void Start () {
 		BGrect.x = 0f;
 		BGrect.y = 0f;
-		BGrect.width = (float)Screen.width; 
-		BGrect.height = (float)Screen.height;
+		BGrect.width = Screen.width; 
+		BGrect.height = Screen.height;
         soundMan = SoundManager.Instance;
 	}
 

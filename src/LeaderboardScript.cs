@@ -49,8 +49,8 @@ public class LeaderBoardScript : MonoBehaviour
  	void Start () {
 		BGrect.x = 0f;
 		BGrect.y = 0f;
-		BGrect.width = (float)Screen.width; 
-		BGrect.height = (float)Screen.height; 
+		BGrect.width = Screen.width; 
+		BGrect.height = Screen.height; 
         // The request completes later. Until then highScores is empty and the global tab shows no
         // rows.
         StartCoroutine(GetScores());
