@@ -252,7 +252,6 @@ public class GUITouchScroll : MonoBehaviour
                 imageRect.width = shopItemTextures[i].width;
                 imageRect.height = shopItemTextures[i].height;
                  
-                string rowName = "Upgrade " + (i + 1);
                 GUI.DrawTexture(rowRect,vaultBarTexture);
                 GUI.Label(ownedxRect, string.Empty + shopAvailableItems[i], costTextStyle);
                 GUI.Label(gemRect, string.Empty + shopItemsCost[i], costTextStyle);
@@ -305,7 +304,6 @@ public class GUITouchScroll : MonoBehaviour
         {
             if (rowRect.yMax >= scrollPosition.y && rowRect.yMin <= scrollPosition.y + listRect.height)
             {
-                string rowName = "Upgrade " + (i + 1);
                 GUI.DrawTexture(rowRect,vaultBarTexture);
                 GUI.Label(gemRect, string.Empty + upgradeItemsCost[i], costTextStyle);
                 GUI.Label(itemNameRect, string.Empty + upgradeItemsName[i], itemNameTextStyle);
@@ -361,8 +359,7 @@ public class GUITouchScroll : MonoBehaviour
         
         // Flip y and scale to design units, then offset the list rect by the window origin before testing.
         Vector2 invertTouch = new Vector2(touchPos.x * native_width / Screen.width,(Screen.height - touchPos.y) * native_height / Screen.height);
-        bool bInside = new Rect(listMargin.x + windowRect.x,listMargin.y + windowRect.y,listSize.x,listSize.y).Contains(invertTouch);
-        return bInside;
+        return new Rect(listMargin.x + windowRect.x,listMargin.y + windowRect.y,listSize.x,listSize.y).Contains(invertTouch);
     
     }
 

@@ -342,7 +342,6 @@ public class LoadoutScript : MonoBehaviour {
 		Rect itemEquipRect = new Rect( rowSize.x*0.8f + 70, rowSize.y*0.5f - equipTexture.height/2+20, equipTexture.width, equipTexture.height);
 		
 		Rect itemNameRect = new Rect(90, 40, shopItemTextures[0].width, shopItemTextures[0].height);
-		Rect itemCostRect = new Rect(220, 40, shopItemTextures[0].width, shopItemTextures[0].height);
 		Rect itemTranspRect = new Rect(220, 10, 200, 100);
 		Rect itemDescRect = new Rect(220, 65, 600, 50);
 		Rect gemIconRect = new Rect(100, 50, 50, 50);
@@ -352,7 +351,6 @@ public class LoadoutScript : MonoBehaviour {
 		
 			itemNameRect.width = shopItemTextures[i].width;
 			itemNameRect.height = shopItemTextures[i].height;
-			string dummyItemName = "Upgrade " + (i+1);
 			GUI.DrawTexture(itemRowRect, vaultBarTexture);
 			GUI.Label(gemIconRect, "" + shopAvailableItems[i],costTextStyle);
 			GUI.Label(itemTranspRect, string.Empty + shopItemsName[i], itemNameTextStyle);
@@ -388,7 +386,6 @@ public class LoadoutScript : MonoBehaviour {
 			itemEquipRect.y   += rowSize.y;
 		
 			itemNameRect.y    += rowSize.y;
-			itemCostRect.y    += rowSize.y;
 			itemTranspRect.y += rowSize.y;
 			
 			itemDescRect.y += rowSize.y;
@@ -412,13 +409,11 @@ public class LoadoutScript : MonoBehaviour {
 		Rect itemEquipRect = new Rect( rowSize.x*0.8f + 70, rowSize.y*0.5f - equipTexture.height/2+20, equipTexture.width, equipTexture.height);
 		
 		Rect itemNameRect = new Rect(90, 40, shopItemTextures[0].width, shopItemTextures[0].height);
-		Rect itemCostRect = new Rect(220, 40, shopItemTextures[0].width, shopItemTextures[0].height);
 		Rect itemTranspRect = new Rect(220, 10, 200, 100);
 		Rect itemDescRect = new Rect(220, 65, 600, 50);
 		
 		for(int i = 0; i < numRows_2; i++)
 		{
-			string dummyItemName = "Upgrade " + (i+1);
 			{
 				GUI.DrawTexture(itemRowRect, vaultBarTexture);
 				GUI.Label(itemTranspRect, string.Empty + upgradeItemsName[i], itemNameTextStyle);
@@ -462,7 +457,6 @@ public class LoadoutScript : MonoBehaviour {
 			itemEquipRect.y   += rowSize.y;
 		
 			itemNameRect.y    += rowSize.y;
-			itemCostRect.y    += rowSize.y;
 			itemTranspRect.y += rowSize.y;
 			
 			itemDescRect.y += rowSize.y;

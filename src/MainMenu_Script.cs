@@ -70,8 +70,7 @@ public class MainMenu_Script : MonoBehaviour {
 		BGrect.height = Screen.height;
 
         // Stored as an int. The default of 1 means sound is on at first launch.
-        int bool1 = PlayerPrefs.GetInt("AudioBool", 1 );
-        audioBool = (bool1 > 0) ? true : false;
+        audioBool = PlayerPrefs.GetInt("AudioBool", 1 ) > 0;
         soundMan.GetComponent<AudioSource>().enabled = audioBool;
         
         if (audioBool)
@@ -225,7 +224,6 @@ public class MainMenu_Script : MonoBehaviour {
 
         sum = Mathf.Abs(sum);
 
-        float[] spectrum1 = new float[64];
 
         
         anim1.force = new Vector3(0, 0, -sum);

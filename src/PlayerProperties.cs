@@ -70,8 +70,6 @@ public class PlayerProperties : MonoBehaviour
 
         Color startColor = playerEffect.material.GetColor("_TintColor");
 
-        Vector3 endScale = new Vector3(6, 6, 6);
-
         while (t < 1.0f)
         {
             t += Time.deltaTime * rate;

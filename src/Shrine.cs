@@ -107,11 +107,7 @@ public class Shrine : MonoBehaviour {
         float t = 0.0f;
         float rate = 2;
         
-        Vector3 startScale = flashRenderer.transform.localScale;
-
         Color startColor = flashRenderer.material.color;
-
-        Vector3 endScale = new Vector3(6, 6, 6);
 
         while (t < 1.0f)
         {
