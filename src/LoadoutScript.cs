@@ -238,9 +238,9 @@ public class LoadoutScript : MonoBehaviour {
 		
 		// Layout is written for a 1280x800 design space and scaled per axis. A 1920x1200 screen
 		// gives a scale of 1.5 on both axes.
-		float aspect_ratio = Screen.width / native_width;
-		float aspectRatioHorizontal = Screen.height / native_height;
-		GUI.matrix = Matrix4x4.TRS(new Vector3(0,0,0), Quaternion.identity, new Vector3(aspect_ratio, aspectRatioHorizontal, 1));
+		float rx = Screen.width / native_width;
+		float ry = Screen.height / native_height;
+		GUI.matrix = Matrix4x4.TRS(new Vector3(0,0,0), Quaternion.identity, new Vector3(rx, ry, 1));
 		
 		GUI.DrawTexture(slotBoxBGRect, slotBoxBG);
 		

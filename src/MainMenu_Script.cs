@@ -113,9 +113,9 @@ public class MainMenu_Script : MonoBehaviour {
 
         // The background above is drawn before the matrix is set, so it uses raw screen pixels.
         // Everything below uses design units.
-        float s_width1 = Screen.width / native_width;
-        float s_height1 = Screen.height / native_height;
-        GUI.matrix = Matrix4x4.TRS(new Vector3(0 ,0, 0),Quaternion.identity,new Vector3(s_width1, s_height1, 1));
+        float rx = Screen.width / native_width;
+        float ry = Screen.height / native_height;
+        GUI.matrix = Matrix4x4.TRS(new Vector3(0 ,0, 0),Quaternion.identity,new Vector3(rx, ry, 1));
 
         GUI.DrawTexture(new Rect(20,20,nameBoardTexture.width,nameBoardTexture.height),nameBoardTexture);
         

@@ -46,11 +46,11 @@ public class PauseScript : MonoBehaviour {
 	
 	void OnGUI()
 	{
-		float aspect_ratio = Screen.width / native_width;
-		float aspectRatioHorizontal = Screen.height / native_height;
+		float rx = Screen.width / native_width;
+		float ry = Screen.height / native_height;
 		
 
-		GUI.matrix = Matrix4x4.TRS(new Vector3(0,0,0), Quaternion.identity, new Vector3(aspect_ratio, aspectRatioHorizontal, 1));
+		GUI.matrix = Matrix4x4.TRS(new Vector3(0,0,0), Quaternion.identity, new Vector3(rx, ry, 1));
 		
 		if(pauseActive == true)
 		{
