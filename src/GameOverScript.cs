@@ -48,7 +48,7 @@ public class GameOverScript : MonoBehaviour {
         float rx = Screen.width / native_width;  //Calculate the ratios from current resolution to native resolution
 		float ry = Screen.height / native_height;
 
-		GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(rx, ry, 1)); //Modify the GUI Matrix before GUI is called. This ensures that the GUI is scaled based on the current screen size.
+		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(rx, ry, 1)); //Modify the GUI Matrix before GUI is called. This ensures that the GUI is scaled based on the current screen size.
         
         GUI.Label(scoreRect, string.Empty + score, textStyle);
         GUI.Label(gemRect, string.Empty + gem, textStyle);

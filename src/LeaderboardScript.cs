@@ -89,7 +89,7 @@ public class LeaderBoardScript : MonoBehaviour
         float rx = Screen.width / native_width;  //Calculate the ratios from current resolution to native resolution
 		float ry = Screen.height / native_height;
 
-		GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(rx, ry, 1)); //Modify the GUI Matrix before GUI is called. This ensures that the GUI is scaled based on the current screen size.
+		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(rx, ry, 1)); //Modify the GUI Matrix before GUI is called. This ensures that the GUI is scaled based on the current screen size.
         
         if(GUI.Button(new Rect(backTexture.width / 2, backTexture.height / 2, backTexture.width, backTexture.height), backTexture, buttonStyle))
         {
@@ -100,7 +100,7 @@ public class LeaderBoardScript : MonoBehaviour
         if(GUI.Button(new Rect(540, 720, 200, 73), globalTexture, buttonStyle))
             selectedWindow = 1 - selectedWindow;
 
-        windowRect = new Rect(0,185,1280,515);
+        windowRect = new Rect(0,185,native_width,515);
         if(selectedWindow == 0)
         {
             // Tab textures follow selectedWindow, reassigned every frame.

@@ -240,7 +240,7 @@ public class LoadoutScript : MonoBehaviour {
 		// gives a scale of 1.5 on both axes.
 		float rx = Screen.width / native_width;
 		float ry = Screen.height / native_height;
-		GUI.matrix = Matrix4x4.TRS(new Vector3(0,0,0), Quaternion.identity, new Vector3(rx, ry, 1));
+		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(rx, ry, 1));
 		
 		GUI.DrawTexture(slotBoxBGRect, slotBoxBG);
 		
@@ -277,7 +277,7 @@ public class LoadoutScript : MonoBehaviour {
 			Application.LoadLevel("MainMenu");
 		}
 		// Right-aligned in design space. A 150 px wide texture gives x = 1280 - 150 - 100 = 1030.
-		if (GUI.Button(new Rect(1280 - (playTexture.width)-(playTexture.width/1.5f), 800-(playTexture.height)- (playTexture.height/8), playTexture.width, playTexture.height),playTexture,playButtonStyle))
+		if (GUI.Button(new Rect(native_width - (playTexture.width)-(playTexture.width/1.5f), native_height-(playTexture.height)- (playTexture.height/8), playTexture.width, playTexture.height),playTexture,playButtonStyle))
 		{
 			soundMan.PlayButtonSound();
 			// The tutorial runs once, then the story once, because tutorialPlayed and storySeen are

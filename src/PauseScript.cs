@@ -50,7 +50,7 @@ public class PauseScript : MonoBehaviour {
 		float ry = Screen.height / native_height;
 		
 
-		GUI.matrix = Matrix4x4.TRS(new Vector3(0,0,0), Quaternion.identity, new Vector3(rx, ry, 1));
+		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(rx, ry, 1));
 		
 		if(pauseActive == true)
 		{
@@ -58,7 +58,7 @@ public class PauseScript : MonoBehaviour {
 			// not to play.
 			if(helpActive == true)
 			{
-				GUI.DrawTexture(new Rect(0,0,1280,800), HelpScreen);
+				GUI.DrawTexture(new Rect(0,0,native_width,native_height), HelpScreen);
 				if (GUI.Button(new Rect(backTexture.width/2, backTexture.height/2,backTexture.width, backTexture.height),backTexture,defaultStyle))
 				{
 					helpActive = false;
@@ -67,7 +67,7 @@ public class PauseScript : MonoBehaviour {
 			else{
 				// The pause menu covers the whole design area. Resume only clears the flag; this
 				// script does not change Time.timeScale.
-				GUI.DrawTexture(new Rect(0,0,1280,800), pauseTexture);
+				GUI.DrawTexture(new Rect(0,0,native_width,native_height), pauseTexture);
 				if (GUI.Button(new Rect(552, 171,175, 58 ),ResumeTexture, ResumeStyle ))
 				{
 					pauseActive =false;
