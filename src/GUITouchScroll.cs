@@ -235,13 +235,13 @@ public class GUITouchScroll : MonoBehaviour
         Rect rowRect = new Rect(50f, 25f,rowSize.x,rowSize.y);
         // The buy button starts 70 past 80% of the row width (1067 * 0.8 + 70 = 923.6). It is
         // centred on the row height and then nudged 20 down.
-        Rect rowRect2 = new Rect((rowSize.x * 0.8f) + 70  , (rowSize.y * 0.5f) - buyTexture.height/2 + 20, buyTexture.width, buyTexture.height);
+        Rect buyRect = new Rect((rowSize.x * 0.8f) + 70  , (rowSize.y * 0.5f) - buyTexture.height/2 + 20, buyTexture.width, buyTexture.height);
 
         Rect imageRect = new Rect(90,40,shopItemTextures[0].width, shopItemTextures[0].height);
         Rect gemRect = new Rect(220,40,shopItemTextures[0].width, shopItemTextures[0].height);
         Rect itemNameRect = new Rect(370,10,200,100);
         Rect descriptionRect = new Rect(370,65,600,50);
-        Rect ownedxRect = new Rect(100, 50, 50, 50);
+        Rect ownedRect = new Rect(100, 50, 50, 50);
 
         for(int i = 0; i < numRows_1; i++)
         {
@@ -253,12 +253,12 @@ public class GUITouchScroll : MonoBehaviour
                 imageRect.height = shopItemTextures[i].height;
                  
                 GUI.DrawTexture(rowRect,vaultBarTexture);
-                GUI.Label(ownedxRect, string.Empty + shopAvailableItems[i], costTextStyle);
+                GUI.Label(ownedRect, string.Empty + shopAvailableItems[i], costTextStyle);
                 GUI.Label(gemRect, string.Empty + shopItemsCost[i], costTextStyle);
                 GUI.Label(itemNameRect, string.Empty + shopItemsName[i], itemNameTextStyle);
                 GUI.Label(descriptionRect, string.Empty + shopItemsDescription[i], itemDescriptionTextStyle);
                 // The result is not checked. Too few gems leaves everything unchanged.
-                if(GUI.Button(rowRect2, buyTexture, blueButtonStyle))
+                if(GUI.Button(buyRect, buyTexture, blueButtonStyle))
                 {
                     soundMan.PlayButtonSound();
                     PurchaseItem(i);
@@ -266,12 +266,12 @@ public class GUITouchScroll : MonoBehaviour
             }
             // update only row
             rowRect.y+= rowSize.y;
-            rowRect2.y += rowSize.y;
+            buyRect.y += rowSize.y;
             imageRect.y+= rowSize.y;
             gemRect.y += rowSize.y;
             itemNameRect.y += rowSize.y;
             descriptionRect.y += rowSize.y;
-            ownedxRect.y += rowSize.y;
+            ownedRect.y += rowSize.y;
         }
         GUI.EndScrollView();
     }
@@ -293,7 +293,7 @@ public class GUITouchScroll : MonoBehaviour
         // by default false,true - no horz scrollbar but a vertical one
         
         Rect rowRect = new Rect(50f, 25f,rowSize.x,rowSize.y);
-        Rect rowRect2 = new Rect((rowSize.x * 0.8f) + 70  , (rowSize.y * 0.5f) - buyTexture.height/2 + 20, buyTexture.width, buyTexture.height);
+        Rect buyRect = new Rect((rowSize.x * 0.8f) + 70  , (rowSize.y * 0.5f) - buyTexture.height/2 + 20, buyTexture.width, buyTexture.height);
 
         Rect imageRect = new Rect(90,40,shopItemTextures[0].width, shopItemTextures[0].height);
         Rect gemRect = new Rect(220,40,shopItemTextures[0].width, shopItemTextures[0].height);
@@ -314,7 +314,7 @@ public class GUITouchScroll : MonoBehaviour
                 // icon. Once 1, neither is drawn.
                 if(PlayerPrefs.GetInt(upgradePlayerPrefsName[i]) == 0)
                 {
-                    if(GUI.Button(rowRect2, buyTexture, blueButtonStyle))
+                    if(GUI.Button(buyRect, buyTexture, blueButtonStyle))
                     {
                         soundMan.PlayButtonSound();
                         UnlockUpgrade(i);
@@ -327,7 +327,7 @@ public class GUITouchScroll : MonoBehaviour
             }
               // update only row
             rowRect.y+= rowSize.y;
-            rowRect2.y += rowSize.y;
+            buyRect.y += rowSize.y;
             imageRect.y+= rowSize.y;
             gemRect.y += rowSize.y;
             itemNameRect.y += rowSize.y;

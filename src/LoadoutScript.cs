@@ -334,26 +334,26 @@ public class LoadoutScript : MonoBehaviour {
 	
 	void DoWindow(int windowID)
 	{
-		Rect fixedPos = new Rect(listMargin.x, listMargin.y, listSize.x, listSize.y);
-		Rect virtualPos = new Rect(0, 0, rowSize.x, numRows_1 * rowSize.y);
-		scrollPosition = GUI.BeginScrollView(fixedPos, scrollPosition, virtualPos);
+		Rect listRect = new Rect(listMargin.x, listMargin.y, listSize.x, listSize.y);
+		Rect contentRect = new Rect(0, 0, rowSize.x, numRows_1 * rowSize.y);
+		scrollPosition = GUI.BeginScrollView(listRect, scrollPosition, contentRect);
 		
 		Rect itemRowRect = new Rect(50, 25, rowSize.x, rowSize.y);
 		Rect itemEquipRect = new Rect( rowSize.x*0.8f + 70, rowSize.y*0.5f - equipTexture.height/2+20, equipTexture.width, equipTexture.height);
 		
-		Rect itemNameRect = new Rect(90, 40, shopItemTextures[0].width, shopItemTextures[0].height);
-		Rect itemTranspRect = new Rect(220, 10, 200, 100);
+		Rect itemImageRect = new Rect(90, 40, shopItemTextures[0].width, shopItemTextures[0].height);
+		Rect itemNameRect = new Rect(220, 10, 200, 100);
 		Rect itemDescRect = new Rect(220, 65, 600, 50);
-		Rect gemIconRect = new Rect(100, 50, 50, 50);
+		Rect ownedRect = new Rect(100, 50, 50, 50);
         
 		for(int i = 0; i < numRows_1; i++)
 		{
 		
-			itemNameRect.width = shopItemTextures[i].width;
-			itemNameRect.height = shopItemTextures[i].height;
+			itemImageRect.width = shopItemTextures[i].width;
+			itemImageRect.height = shopItemTextures[i].height;
 			GUI.DrawTexture(itemRowRect, vaultBarTexture);
-			GUI.Label(gemIconRect, "" + shopAvailableItems[i],costTextStyle);
-			GUI.Label(itemTranspRect, string.Empty + shopItemsName[i], itemNameTextStyle);
+			GUI.Label(ownedRect, "" + shopAvailableItems[i],costTextStyle);
+			GUI.Label(itemNameRect, string.Empty + shopItemsName[i], itemNameTextStyle);
 			
 			GUI.Label(itemDescRect, string.Empty + shopItemsDescription[i], itemDescriptionTextStyle);
 			
@@ -385,11 +385,11 @@ public class LoadoutScript : MonoBehaviour {
 			itemRowRect.y     += rowSize.y;
 			itemEquipRect.y   += rowSize.y;
 		
-			itemNameRect.y    += rowSize.y;
-			itemTranspRect.y += rowSize.y;
+			itemImageRect.y    += rowSize.y;
+			itemNameRect.y += rowSize.y;
 			
 			itemDescRect.y += rowSize.y;
-			gemIconRect.y += rowSize.y;
+			ownedRect.y += rowSize.y;
  		}
 		
 		// need to call this at the end to end the scroll view
@@ -401,30 +401,30 @@ public class LoadoutScript : MonoBehaviour {
 	{
 	
 		 
-		Rect fixedPos = new Rect(listMargin.x, listMargin.y, listSize.x, listSize.y);
-		Rect virtualPos = new Rect(0, 0, rowSize.x, numRows_2 * rowSize.y);
-		scrollPosition = GUI.BeginScrollView(fixedPos, scrollPosition, virtualPos);
+		Rect listRect = new Rect(listMargin.x, listMargin.y, listSize.x, listSize.y);
+		Rect contentRect = new Rect(0, 0, rowSize.x, numRows_2 * rowSize.y);
+		scrollPosition = GUI.BeginScrollView(listRect, scrollPosition, contentRect);
 		
 		Rect itemRowRect = new Rect(50, 25, rowSize.x, rowSize.y);
 		Rect itemEquipRect = new Rect( rowSize.x*0.8f + 70, rowSize.y*0.5f - equipTexture.height/2+20, equipTexture.width, equipTexture.height);
 		
-		Rect itemNameRect = new Rect(90, 40, shopItemTextures[0].width, shopItemTextures[0].height);
-		Rect itemTranspRect = new Rect(220, 10, 200, 100);
+		Rect itemImageRect = new Rect(90, 40, shopItemTextures[0].width, shopItemTextures[0].height);
+		Rect itemNameRect = new Rect(220, 10, 200, 100);
 		Rect itemDescRect = new Rect(220, 65, 600, 50);
 		
 		for(int i = 0; i < numRows_2; i++)
 		{
 			{
 				GUI.DrawTexture(itemRowRect, vaultBarTexture);
-				GUI.Label(itemTranspRect, string.Empty + upgradeItemsName[i], itemNameTextStyle);
+				GUI.Label(itemNameRect, string.Empty + upgradeItemsName[i], itemNameTextStyle);
 				
 				GUI.Label(itemDescRect, string.Empty + upgradeItemsDescription[i], itemDescriptionTextStyle);
-				GUI.DrawTexture(itemNameRect, upgradeItemTextures[i]);
+				GUI.DrawTexture(itemImageRect, upgradeItemTextures[i]);
 				// An upgrade flag of 0 means locked. Equip is only offered when the flag is
 				// exactly 1.
 				if(PlayerPrefs.GetInt(upgradePlayerPrefsName[i])==0)
 				{
-					GUI.DrawTexture(itemNameRect, lockTexture);
+					GUI.DrawTexture(itemImageRect, lockTexture);
 				}
 			}
 
@@ -456,8 +456,8 @@ public class LoadoutScript : MonoBehaviour {
 			itemRowRect.y     += rowSize.y;
 			itemEquipRect.y   += rowSize.y;
 		
-			itemNameRect.y    += rowSize.y;
-			itemTranspRect.y += rowSize.y;
+			itemImageRect.y    += rowSize.y;
+			itemNameRect.y += rowSize.y;
 			
 			itemDescRect.y += rowSize.y;
  		}
@@ -545,8 +545,8 @@ void UpdatePlayerPrefsForEquip(int powerNumber)
 
 		// The list rect is offset by the window position, because GUI.Window contents are laid out
 		// relative to the window.
-		Rect fixedPos = new Rect(listMargin.x + windowRect.x, listMargin.y + windowRect.y, listSize.x, listSize.y);
-		return fixedPos.Contains(touchPosGuiSpace);
+		Rect listRect = new Rect(listMargin.x + windowRect.x, listMargin.y + windowRect.y, listSize.x, listSize.y);
+		return listRect.Contains(touchPosGuiSpace);
 	}
 	
 	
