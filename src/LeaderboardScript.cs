@@ -136,25 +136,25 @@ public class LeaderBoardScript : MonoBehaviour
             }
             
         }
-        Rect rowRect = new Rect(54.5f, 0 , 1171, 513);
-        Rect rowRect2 = new Rect(250, 0 , 300, 113);
-        Rect rowRect3 = new Rect(850, 0 , 300, 113);
-        GUI.DrawTexture(rowRect, boardTexture);
+        Rect boardRect = new Rect(54.5f, 0 , 1171, 513);
+        Rect nameRect = new Rect(250, 0 , 300, 113);
+        Rect scoreRect = new Rect(850, 0 , 300, 113);
+        GUI.DrawTexture(boardRect, boardTexture);
         for(int i = 0;i < globalNames.Count; ++i)
         {
-            GUI.Label(rowRect2, globalNames[i], nameStyle);
-            GUI.Label(rowRect3, globalScores[i], scoreStyle);
+            GUI.Label(nameRect, globalNames[i], nameStyle);
+            GUI.Label(scoreRect, globalScores[i], scoreStyle);
             // Rows are 40 units apart, so 12 rows span 480 of the 513-high board.
-            rowRect2.y += 40;
-            rowRect3.y += 40;
+            nameRect.y += 40;
+            scoreRect.y += 40;
         }
     }
 
     void LocalWindow(int windowID)
     {
         Rect rowRect = new Rect(80, 0 , 1121, 113);
-        Rect rowRect2 = new Rect(250, 0 , 300, 113);
-        Rect rowRect3 = new Rect(850, 0 , 300, 113);
+        Rect nameRect = new Rect(250, 0 , 300, 113);
+        Rect scoreRect = new Rect(850, 0 , 300, 113);
         // Always five rows, so names, scores and both key arrays need at least 5 entries.
         for(int i = 0;i < 5; ++i)
         {
@@ -170,12 +170,12 @@ public class LeaderBoardScript : MonoBehaviour
             // A missing score key reads as 0.
             scores[i] = PlayerPrefs.GetInt(playerPrefsScoreKeys[i]).ToString();
             GUI.DrawTexture(rowRect, boardTexture);
-            GUI.Label(rowRect2, names[i], nameStyle);  
-            GUI.Label(rowRect3, scores[i], scoreStyle); 
+            GUI.Label(nameRect, names[i], nameStyle);  
+            GUI.Label(scoreRect, scores[i], scoreStyle); 
 
             rowRect.y += 100;
-            rowRect2.y += 100;
-            rowRect3.y += 100;
+            nameRect.y += 100;
+            scoreRect.y += 100;
         }
     }
 }
