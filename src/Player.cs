@@ -49,7 +49,7 @@ public class Player : MonoBehaviour
 
     private float vectorAngle;
 
-    private bool facingLeft, onTransitionarjunaAnimation;
+    private bool facingLeft, onTransitionArjunaAnimation;
 
     void Awake()
     {
@@ -296,7 +296,7 @@ public class Player : MonoBehaviour
                 if (HelperCursor.eulerAngles.x > 180)
                 {
 
-                    if (!onTransitionarjunaAnimation)
+                    if (!onTransitionArjunaAnimation)
                     {
                         arjunaAnimation["180 turnaction 3"].time = arrowAngle;
                     }
@@ -318,7 +318,7 @@ public class Player : MonoBehaviour
     {
         print("I guess this is the problem");
         arjunaAnimation["180 turnaction 3"].speed = 0;
-        onTransitionarjunaAnimation = false;
+        onTransitionArjunaAnimation = false;
     }
 
     /// <summary>

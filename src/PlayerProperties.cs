@@ -60,10 +60,10 @@ public class PlayerProperties : MonoBehaviour
     }
 
     /// <summary>
-    /// Fades in over 0.5s (rate 2), holds for timeTo, then fades out over 0.2s (rate 5).
+    /// Fades in over 0.5s (rate 2), holds for holdTime, then fades out over 0.2s (rate 5).
     /// RestoreHealth holds for 0s and EnableImbaShot for 7.5s.
     /// </summary>
-    IEnumerator HealthFlash(Color color, float timeTo)
+    IEnumerator HealthFlash(Color color, float holdTime)
     {
         float t = 0.0f;
         float rate = 2;
@@ -78,7 +78,7 @@ public class PlayerProperties : MonoBehaviour
             yield return null;
         }
 
-        yield return new WaitForSeconds(timeTo);
+        yield return new WaitForSeconds(holdTime);
 
         t = 0;
         rate = 5;

@@ -23,7 +23,7 @@ public class PowerupSpawner : MonoBehaviour
     public float additionalIncreaser;
     private int lastSpawnedPowerup;
 
-    private int x = -1;
+    private int side = -1;
 
     void Awake()
     {
@@ -41,14 +41,14 @@ public class PowerupSpawner : MonoBehaviour
      {
         
         // A dragon spawns only when the cooldown has passed and the percentage is above 100.
-        // Flipping x mirrors the spawn position and facing, so sides alternate.
+        // Flipping side mirrors the spawn position and facing, so sides alternate.
         if(timeSinceLastSpawn + spawnTimeCooldown < Time.time && spawnPercentage > 100)
         {
-            Instantiate(this.Dragon, new Vector3(dragonSpawnPoint.position.x * x, dragonSpawnPoint.position.y, dragonSpawnPoint.position.z), Quaternion.Euler(0, 90 * x, 0));
+            Instantiate(this.Dragon, new Vector3(dragonSpawnPoint.position.x * side, dragonSpawnPoint.position.y, dragonSpawnPoint.position.z), Quaternion.Euler(0, 90 * side, 0));
             timeSinceLastSpawn = Time.time;
             spawnPercentage = 0;
             spawnPercentIncreaser = 0;
-            x = x * -1;
+            side = side * -1;
         }
 
         // Grows every frame and faster at low player health. At 40 health the increaser gains 0.06

@@ -12,7 +12,7 @@ public class Shrine : MonoBehaviour {
 	[SerializeField]
 	private int health = 8;
 
-	private bool onDestroy;
+	private bool destroyStarted;
 
 	private bool invincibility;
 
@@ -33,8 +33,8 @@ public class Shrine : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-        // onDestroy makes the destroy path run once.
-        if (health < 1 && !onDestroy)
+        // destroyStarted makes the destroy path run once.
+        if (health < 1 && !destroyStarted)
         {
             StartDestroy();
         }
@@ -163,7 +163,7 @@ public class Shrine : MonoBehaviour {
     void StartDestroy()
     {
         Player.instance.StartDying();
-        onDestroy = true;
+        destroyStarted = true;
     }
 
     void GameOver()
