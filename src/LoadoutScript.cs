@@ -540,7 +540,7 @@ void UpdatePlayerPrefsForEquip(int powerNumber)
 		// margin. Otherwise the wrong touch position will be looked up. Information about these
 		// edge cases has been removed for clarity
 		
-		// Step 1 - Convert touchY from screen space with origin bottom-left to GUI space, with origin top-left, in design units
+		// Convert touchY from screen space with origin bottom-left to GUI space, with origin top-left, in design units
 		Vector2 touchPosGuiSpace =  new Vector2(touchPos.x * native_width / Screen.width, (Screen.height - touchPos.y) * native_height / Screen.height);
 
 		// The list rect is offset by the window position, because GUI.Window contents are laid out
